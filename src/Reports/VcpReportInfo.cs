@@ -1,0 +1,5 @@
+namespace Ixtetor.Vcp.Reporting.Reports;
+
+public record VcpReportInfo(string Name);
+
+public record VcpReportGroup(string Name);
