@@ -86,8 +86,7 @@ namespace Ixtetor.Vcp.Reporting
             }
 
             // The stream wraps the returned bytes and starts at position zero.
-            var memoryStream = new MemoryStream(result.Content!);
-            return (result.Report, memoryStream);
+            return (result.Report, new MemoryStream(result.Content));
         }
 
         /// <summary>
